@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Azure;
 using Azure.Core;
 using Azure.Core.Pipeline;
-using Elsaria.GoogleGroups.Client.Models;
 
 namespace Elsaria.GoogleGroups.Client
 {
