@@ -35,18 +35,21 @@ namespace Elsaria.GoogleGroups.Client
             _endpoint = endpoint ?? new Uri("https://api.campus.example/ggroups");
         }
 
-        internal HttpMessage CreateGetRequest()
+        /// <summary> Builds a bodyless request to <paramref name="path"/> under the endpoint. </summary>
+        private HttpMessage CreateAppsRequest(RequestMethod method, string path)
         {
             var message = _pipeline.CreateMessage();
             var request = message.Request;
-            request.Method = RequestMethod.Get;
+            request.Method = method;
             var uri = new RawRequestUriBuilder();
             uri.Reset(_endpoint);
-            uri.AppendPath("/apps", false);
+            uri.AppendPath(path, false);
             request.Uri = uri;
             request.Headers.Add("Accept", "application/json");
             return message;
         }
+
+        internal HttpMessage CreateGetRequest() => CreateAppsRequest(RequestMethod.Get, "/apps");
 
         /// <summary> Lists the registered client application IDs. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -96,18 +99,7 @@ namespace Elsaria.GoogleGroups.Client
             return ids;
         }
 
-        internal HttpMessage CreateRegisterRequest()
-        {
-            var message = _pipeline.CreateMessage();
-            var request = message.Request;
-            request.Method = RequestMethod.Post;
-            var uri = new RawRequestUriBuilder();
-            uri.Reset(_endpoint);
-            uri.AppendPath("/apps/me", false);
-            request.Uri = uri;
-            request.Headers.Add("Accept", "application/json");
-            return message;
-        }
+        internal HttpMessage CreateRegisterRequest() => CreateAppsRequest(RequestMethod.Post, "/apps/me");
 
         /// <summary> Registers the caller's application ID and returns it. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -147,17 +139,7 @@ namespace Elsaria.GoogleGroups.Client
             }
         }
 
-        internal HttpMessage CreateDeleteRequest()
-        {
-            var message = _pipeline.CreateMessage();
-            var request = message.Request;
-            request.Method = RequestMethod.Delete;
-            var uri = new RawRequestUriBuilder();
-            uri.Reset(_endpoint);
-            uri.AppendPath("/apps/me", false);
-            request.Uri = uri;
-            return message;
-        }
+        internal HttpMessage CreateDeleteRequest() => CreateAppsRequest(RequestMethod.Delete, "/apps/me");
 
         /// <summary> Removes the caller's application ID; an unregistered caller gets a 404, which throws. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -189,18 +171,7 @@ namespace Elsaria.GoogleGroups.Client
             }
         }
 
-        internal HttpMessage CreateGetIdRequest()
-        {
-            var message = _pipeline.CreateMessage();
-            var request = message.Request;
-            request.Method = RequestMethod.Get;
-            var uri = new RawRequestUriBuilder();
-            uri.Reset(_endpoint);
-            uri.AppendPath("/apps/me", false);
-            request.Uri = uri;
-            request.Headers.Add("Accept", "application/json");
-            return message;
-        }
+        internal HttpMessage CreateGetIdRequest() => CreateAppsRequest(RequestMethod.Get, "/apps/me");
 
         /// <summary> Shows the caller's application ID as the raw response; an unregistered caller gets a 404, which throws. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
