@@ -39,9 +39,8 @@ namespace Elsaria.GoogleGroups.Client
             options ??= new UwGoogleGroupsClientOptions();
 
             _clientDiagnostics = new ClientDiagnostics(options);
-            // The token policy is given an empty scope list, so any scope the token needs must
-            // come from the credential.
-            string[]? scopes = Array.Empty<string>();
+            // The token is requested for the endpoint's ".default" scope.
+            string[]? scopes = { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" };
             _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
             RestClient = new AppsRestClient(_clientDiagnostics, _pipeline, endpoint);
         }

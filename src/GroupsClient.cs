@@ -52,9 +52,9 @@ namespace Elsaria.GoogleGroups.Client
             options ??= new UwGoogleGroupsClientOptions(UwGoogleGroupsClientOptions.ServiceVersion.V1);
             _clientDiagnostics = new ClientDiagnostics(options);
             // The bearer policy is added to the pipeline once here, so every request sent through
-            // RestClient carries a token from this credential. The scope array passed to it is
-            // empty.
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, new string[0]));
+            // RestClient carries a token from this credential. The token is requested for the
+            // endpoint's ".default" scope.
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, new[] { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" }));
             RestClient = new GroupsRestClient(_clientDiagnostics, _pipeline, endpoint);
         }
 

@@ -47,8 +47,8 @@ namespace Elsaria.GoogleGroups.Client
             options ??= new UwGoogleGroupsClientOptions(UwGoogleGroupsClientOptions.ServiceVersion.V1);
 
             _clientDiagnostics = new ClientDiagnostics(options);
-            // No scopes are passed, so the token is requested with an empty scope list.
-            string[] scopes = { };
+            // The token is requested for the endpoint's ".default" scope.
+            string[] scopes = { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" };
             // Every request in the pipeline carries a bearer token obtained from the credential.
             _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
             // The rest client shares this client's diagnostics and pipeline, so its calls are

@@ -44,7 +44,7 @@ namespace Elsaria.GoogleGroups.Client
             options ??= new UwGoogleGroupsClientOptions();
 
             _clientDiagnostics = new ClientDiagnostics(options);
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, Array.Empty<string>()));
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, new[] { _endpoint.GetLeftPart(UriPartial.Authority) + "/.default" }));
         }
 
         /// <summary> Gets the sub-client for client application registrations. </summary>

@@ -20,6 +20,8 @@ public class JobTests(ServiceFixture service)
         Assert.NotEqual(one.Id, two.Id);
 
         Assert.Equal("One", groups.GetProperties(one.Id).Value.Name);
+        var alone = new GroupsClient(new FixedTokenCredential("groups-job"), service.Endpoint, ServiceFixture.Options());
+        Assert.Equal("Two", alone.GetProperties(two.Id).Value.Name);
         Assert.Equal("two@groups.test", (await groups.GetPropertiesAsync("TWO@groups.test")).Value.Email);
 
         var patched = groups.PatchProperties(one.Email, new Group { Description = "first" }).Value;
@@ -78,6 +80,8 @@ public class JobTests(ServiceFixture service)
         Assert.Null(second.NextPageToken);
 
         Assert.Equal("MEMBER", members.Get(group, "ANN@people.test").Value.Role);
+        var alone = new MembersClient(new FixedTokenCredential("members-job"), service.Endpoint, ServiceFixture.Options());
+        Assert.Equal("OWNER", alone.Get(group, "ben@people.test").Value.Role);
         Assert.Equal("DIGEST", (await members.GetAsync(group, "ben@people.test")).Value.DeliverySettings);
 
         Assert.Equal("MANAGER", members.Update(group, "ann@people.test", new Member { Role = "MANAGER" }).Value.Role);
@@ -167,6 +171,7 @@ public class JobTests(ServiceFixture service)
         Assert.Equal(ids, (await apps.GetAsync()).Value);
         Assert.Equal("\"apps-job\"", apps.GetId().Content.ToString());
         Assert.Equal("\"apps-job\"", (await apps.GetIdAsync()).Content.ToString());
+        Assert.Equal("\"apps-job\"", new AppsClient(new FixedTokenCredential("apps-job"), service.Endpoint, ServiceFixture.Options()).GetId().Content.ToString());
 
         Assert.Equal(204, apps.Delete().Status);
         Assert.Equal(404, Assert.Throws<RequestFailedException>(() => apps.GetId()).Status);

@@ -19,10 +19,12 @@ public sealed class ServiceFixture : IAsyncLifetime
     /// <summary> A transport that accepts the stand-in's self-signed certificate. </summary>
     public static HttpPipelineTransport Transport() => new HttpClientTransport(new HttpClientHandler { ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator });
 
+    public static UwGoogleGroupsClientOptions Options() => new() { Transport = Transport() };
+
     /// <summary> A client whose token, and so whose application ID, is <paramref name="appId"/>; <paramref name="spy"/> sees each request. </summary>
     public UwGoogleGroupsClient Client(string appId, RequestSpy? spy = null)
     {
-        var options = new UwGoogleGroupsClientOptions { Transport = Transport() };
+        var options = Options();
         if (spy != null)
         {
             options.AddPolicy(spy, HttpPipelinePosition.PerCall);
@@ -44,9 +46,11 @@ public sealed class StandInCollection : ICollectionFixture<ServiceFixture>
 {
 }
 
+/// <summary> Hands out a fixed token; like a real token provider, it refuses a request that names no scope. </summary>
 public sealed class FixedTokenCredential(string token) : TokenCredential
 {
-    public override AccessToken GetToken(TokenRequestContext requestContext, CancellationToken cancellationToken) => new AccessToken(token, DateTimeOffset.UtcNow.AddHours(1));
+    public override AccessToken GetToken(TokenRequestContext requestContext, CancellationToken cancellationToken) =>
+        requestContext.Scopes.Length == 0 ? throw new ArgumentException("At least one scope is required.") : new AccessToken(token, DateTimeOffset.UtcNow.AddHours(1));
 
     public override ValueTask<AccessToken> GetTokenAsync(TokenRequestContext requestContext, CancellationToken cancellationToken) => new ValueTask<AccessToken>(GetToken(requestContext, cancellationToken));
 }
