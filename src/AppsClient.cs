@@ -40,7 +40,7 @@ namespace Elsaria.GoogleGroups.Client
 
             _clientDiagnostics = new ClientDiagnostics(options);
             // The token is requested for the endpoint's ".default" scope.
-            string[]? scopes = { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" };
+            string[]? scopes = UwGoogleGroupsClient.AuthorizationScopes(endpoint);
             _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
             RestClient = new AppsRestClient(_clientDiagnostics, _pipeline, endpoint);
         }

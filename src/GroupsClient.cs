@@ -54,7 +54,7 @@ namespace Elsaria.GoogleGroups.Client
             // The bearer policy is added to the pipeline once here, so every request sent through
             // RestClient carries a token from this credential. The token is requested for the
             // endpoint's ".default" scope.
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, new[] { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" }));
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, UwGoogleGroupsClient.AuthorizationScopes(endpoint)));
             RestClient = new GroupsRestClient(_clientDiagnostics, _pipeline, endpoint);
         }
 

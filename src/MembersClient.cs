@@ -48,7 +48,7 @@ namespace Elsaria.GoogleGroups.Client
 
             _clientDiagnostics = new ClientDiagnostics(options);
             // The token is requested for the endpoint's ".default" scope.
-            string[] scopes = { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" };
+            string[] scopes = UwGoogleGroupsClient.AuthorizationScopes(endpoint);
             // Every request in the pipeline carries a bearer token obtained from the credential.
             _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
             // The rest client shares this client's diagnostics and pipeline, so its calls are

@@ -44,8 +44,11 @@ namespace Elsaria.GoogleGroups.Client
             options ??= new UwGoogleGroupsClientOptions();
 
             _clientDiagnostics = new ClientDiagnostics(options);
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, new[] { _endpoint.GetLeftPart(UriPartial.Authority) + "/.default" }));
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, AuthorizationScopes(_endpoint)));
         }
+
+        /// <summary> The scopes every client asks its credential for: the endpoint's ".default" scope. </summary>
+        internal static string[] AuthorizationScopes(Uri endpoint) => new[] { endpoint.GetLeftPart(UriPartial.Authority) + "/.default" };
 
         /// <summary> Gets the sub-client for client application registrations. </summary>
         public virtual AppsClient GetAppsClient() => new AppsClient(_clientDiagnostics, _pipeline, _endpoint);
