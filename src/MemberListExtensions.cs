@@ -29,22 +29,22 @@ namespace Elsaria.GoogleGroups.Client
             IList<Member> toCompare,
             Func<Member, Member, bool> compareMethod)
         {
-            var toAdded = new SortedList<string, Member>();
+            var toAdd = new SortedList<string, Member>();
             var toUpdate = new SortedList<string, (Member Member1, Member Member2)>();
             var extra = new SortedList<string, Member>();
 
             // A lookup rather than a dictionary tolerates duplicate emails in members, where
             // ToDictionary would throw.
-            var filterLookup = members.ToLookup(m => m.Email);
-            var compared = new Dictionary<string, string>();
+            var membersByEmail = members.ToLookup(m => m.Email);
+            var matchedEmails = new Dictionary<string, string>();
 
             for (int i = 0, count = toCompare.Count; i < count; i++)
             {
                 var m = toCompare[i];
 
-                if (filterLookup.Contains(m.Email))
+                if (membersByEmail.Contains(m.Email))
                 {
-                    var compareTarget = filterLookup[m.Email].First();
+                    var compareTarget = membersByEmail[m.Email].First();
 
                     if (!compareMethod(m, compareTarget))
                     {
@@ -55,11 +55,11 @@ namespace Elsaria.GoogleGroups.Client
 
                     // Records which existing emails were matched, so the second loop can pick out
                     // the ones to remove.
-                    compared.TryAdd(compareTarget.Email, compareTarget.Email);
+                    matchedEmails.TryAdd(compareTarget.Email, compareTarget.Email);
                 }
                 else
                 {
-                    toAdded.TryAdd(m.Email, m);
+                    toAdd.TryAdd(m.Email, m);
                 }
             }
 
@@ -69,16 +69,13 @@ namespace Elsaria.GoogleGroups.Client
             {
                 var m = members[i];
 
-                if (!compared.ContainsKey(m.Email))
+                if (!matchedEmails.ContainsKey(m.Email))
                 {
                     extra.TryAdd(m.Email, m);
                 }
             }
 
-            var membersToAdd = toAdded.Values;
-            var extraMembers = extra.Values;
-
-            return new MemberCompareResult(membersToAdd, toUpdate.Values, extraMembers);
+            return new MemberCompareResult(toAdd.Values, toUpdate.Values, extra.Values);
         }
 
         public static bool CompareMembers(Member member1, Member member2)
