@@ -33,14 +33,13 @@ namespace Elsaria.GoogleGroups.Client
                     cancellationToken: cancellationToken)
                     .ConfigureAwait(continueOnCapturedContext: false);
 
-                var r = response.GetRawResponse();
+                var rawResponse = response.GetRawResponse();
 
                 // An error status throws, naming the failing page. Pages already read are
                 // discarded.
-                if (r.IsError)
+                if (rawResponse.IsError)
                 {
-                    string rc = r.Content.ToString();
-                    throw new System.Exception($"Error retrieving page {pageCount} of {groupEmail} member list: {r.Status}: {rc}");
+                    throw new System.Exception($"Error retrieving page {pageCount} of {groupEmail} member list: {rawResponse.Status}: {rawResponse.Content}");
                 }
 
                 // A response with no value returns an empty list, even when earlier pages held
