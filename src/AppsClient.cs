@@ -40,8 +40,7 @@ namespace Elsaria.GoogleGroups.Client
 
             _clientDiagnostics = new ClientDiagnostics(options);
             // The token is requested for the endpoint's ".default" scope.
-            string[]? scopes = UwGoogleGroupsClient.AuthorizationScopes(endpoint);
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, UwGoogleGroupsClient.AuthorizationScopes(endpoint)));
             RestClient = new AppsRestClient(_clientDiagnostics, _pipeline, endpoint);
         }
 

@@ -48,9 +48,8 @@ namespace Elsaria.GoogleGroups.Client
 
             _clientDiagnostics = new ClientDiagnostics(options);
             // The token is requested for the endpoint's ".default" scope.
-            string[] scopes = UwGoogleGroupsClient.AuthorizationScopes(endpoint);
             // Every request in the pipeline carries a bearer token obtained from the credential.
-            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, scopes));
+            _pipeline = HttpPipelineBuilder.Build(options, new BearerTokenAuthenticationPolicy(credential, UwGoogleGroupsClient.AuthorizationScopes(endpoint)));
             // The rest client shares this client's diagnostics and pipeline, so its calls are
             // signed and traced the same way.
             RestClient = new MembersRestClient(_clientDiagnostics, _pipeline, endpoint);
