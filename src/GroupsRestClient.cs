@@ -156,7 +156,7 @@ namespace Elsaria.GoogleGroups.Client
             return message;
         }
 
-        /// <summary> Gets a groupÊ¼s properties. </summary>
+        /// <summary> Gets a groupʼs properties. </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> is null. </exception>
@@ -187,7 +187,7 @@ namespace Elsaria.GoogleGroups.Client
             }
         }
 
-        /// <summary> Gets a groupÊ¼s properties. </summary>
+        /// <summary> Gets a groupʼs properties. </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> is null. </exception>
@@ -238,7 +238,7 @@ namespace Elsaria.GoogleGroups.Client
             return message;
         }
 
-        /// <summary> Updates a groupÊ¼s properties. </summary>
+        /// <summary> Updates a groupʼs properties. </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -275,7 +275,7 @@ namespace Elsaria.GoogleGroups.Client
             }
         }
 
-        /// <summary> Updates a groupÊ¼s properties. </summary>
+        /// <summary> Updates a groupʼs properties. </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -396,7 +396,7 @@ namespace Elsaria.GoogleGroups.Client
             return message;
         }
 
-        /// <summary> Updates a groupÊ¼s properties. This method supports [patch semantics](/api/how-tos/performance#patch). </summary>
+        /// <summary> Updates a groupʼs properties. This method supports [patch semantics](/api/how-tos/performance#patch). </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -431,7 +431,7 @@ namespace Elsaria.GoogleGroups.Client
             }
         }
 
-        /// <summary> Updates a groupÊ¼s properties. This method supports [patch semantics](/api/how-tos/performance#patch). </summary>
+        /// <summary> Updates a groupʼs properties. This method supports [patch semantics](/api/how-tos/performance#patch). </summary>
         /// <param name="groupEmail"> The unique ID of the group. If the email address changes, the API returns the unique ID. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
@@ -494,7 +494,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Gets a gGroup. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="alt"> The `media` value streams data instead of returning a Group resource. Acceptable values are: `json` which returns the contents inside of a JSON object: `{ "value": &lt;contents&gt;}` Or `media` returns the contents of the file as: text/xml, application/binary, etc. If not set defaults to Group resource. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> is null. </exception>
@@ -528,7 +528,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Gets a gGroup. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="alt"> The `media` value streams data instead of returning a Group resource. Acceptable values are: `json` which returns the contents inside of a JSON object: `{ "value": &lt;contents&gt;}` Or `media` returns the contents of the file as: text/xml, application/binary, etc. If not set defaults to Group resource. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> is null. </exception>
@@ -580,7 +580,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Updates a group. This method cannot update <a href="https://developers.google.com/google-apps/groups/alert-types"> alert types</a>, or <a href="https://developers.google.com/google-apps/groups/send-type">send type</a> settings. This method supports patch semantics. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> or <paramref name="body"/> is null. </exception>
@@ -618,7 +618,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Updates a group. This method cannot update <a href="https://developers.google.com/google-apps/groups/alert-types"> alert types</a>, or <a href="https://developers.google.com/google-apps/groups/send-type">send type</a> settings. This method supports patch semantics. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> or <paramref name="body"/> is null. </exception>
@@ -676,7 +676,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Updates a group. This method cannot update <a href="https://developers.google.com/google-apps/groups/alert-types"> alert types</a>, or <a href="https://developers.google.com/google-apps/groups/send-type">send type</a> settings. This method supports patch semantics. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> or <paramref name="body"/> is null. </exception>
@@ -711,7 +711,7 @@ namespace Elsaria.GoogleGroups.Client
         }
 
         /// <summary> Updates a group. This method cannot update <a href="https://developers.google.com/google-apps/groups/alert-types"> alert types</a>, or <a href="https://developers.google.com/google-apps/groups/send-type">send type</a> settings. This method supports patch semantics. </summary>
-        /// <param name="groupEmail"> The groupÊ¼s email address. </param>
+        /// <param name="groupEmail"> The groupʼs email address. </param>
         /// <param name="body"> The body of the request. </param>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
         /// <exception cref="ArgumentNullException"> <paramref name="groupEmail"/> or <paramref name="body"/> is null. </exception>
