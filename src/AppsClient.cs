@@ -57,7 +57,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Show configured client application registration IDs. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual async Task<Response<System.Collections.Generic.IReadOnlyList<string>>> GetAsync(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Get");
@@ -79,7 +79,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Show configured client application registration IDs. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual Response<System.Collections.Generic.IReadOnlyList<string>> Get(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Get");
@@ -97,7 +97,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Register my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual async Task<Response<string>> RegisterAsync(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Register");
@@ -115,7 +115,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Register my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual Response<string> Register(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Register");
@@ -133,7 +133,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Remove my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual async Task<Response> DeleteAsync(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Delete");
@@ -151,7 +151,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Remove my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual Response Delete(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.Delete");
@@ -169,7 +169,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Show my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual async Task<Response> GetIdAsync(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.GetId");
@@ -187,7 +187,7 @@ namespace Elsaria.GoogleGroups.Client
 
         /// <summary> Show my application ID. </summary>
         /// <param name="cancellationToken"> The cancellation token to use. </param>
-        /// <exception cref="System.Net.Http.HttpRequestException"> Service returned a non-success status code. </exception>
+        /// <exception cref="RequestFailedException"> Service returned a non-success status code. </exception>
         public virtual Response GetId(CancellationToken cancellationToken = default)
         {
             using var scope = _clientDiagnostics.CreateScope("AppsClient.GetId");
